@@ -15,6 +15,7 @@ namespace CenturionTimer
         internal TextBlock countupTextBlock;
         internal TextBlock countdownTextBlock;
         internal Button startButton;
+
         public void InitializeComponent()
         {
             Application.LoadComponent(this, new Uri("/CenturionTimer;component/MainPage.xaml", UriKind.Relative));

@@ -103,7 +103,8 @@ namespace CenturionTimer
             {
                 Uri soundUri = new Uri(SoundFilePath, UriKind.Relative);
                 System.Windows.Resources.StreamResourceInfo streamResourceInfo = Application.GetResourceStream(soundUri);
-                Sound = SoundEffect.FromStream(streamResourceInfo.Stream);
+                using (System.IO.Stream stream = streamResourceInfo.Stream)
+                    Sound = SoundEffect.FromStream(stream);
             }
             catch (NullReferenceException)
             {

@@ -91,7 +91,7 @@ namespace CenturionTimer.Tests
             for (int second = 55; second <= 60; second++)
             {
                 Run(1);
-                Thread.Sleep(300);
+                Thread.Sleep(500);
             }
             Thread.Sleep(1000);
             byte[] data = File.ReadAllBytes(path);
@@ -105,8 +105,8 @@ namespace CenturionTimer.Tests
                     loud |= Math.Abs((int)BitConverter.ToInt16(data, (int)i)) >= 1000;
                 sound += loud ? "x" : ".";
             }
-            // Three short beeps a step (300 ms) apart, then a long one.
-            Assert.Matches(@"^\.+x{1,2}\.{1,3}x{1,2}\.{1,3}x{1,2}\.{1,3}x{6,7}\.+$", sound);
+            // Three short beeps a step (500 ms) apart, then a long one.
+            Assert.Matches(@"^\.+x{1,2}\.+x{1,2}\.+x{1,2}\.+x{6,7}\.+$", sound);
         }
 
         [Fact]

@@ -106,7 +106,7 @@ namespace CenturionTimer.Tests
                 sound += loud ? "x" : ".";
             }
             // Three short beeps a step (500 ms) apart, then a long one.
-            Assert.Matches(@"^\.+x{1,2}\.+x{1,2}\.+x{1,2}\.+x{6,7}\.+$", sound);
+            Assert.Matches(@"^\.+x{1,2}\.{1,6}x{1,2}\.{1,6}x{1,2}\.{1,6}x{6,7}\.+$", sound);
         }
 
         [Fact]
